@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[CreateAssetMenu]
+public class Database : ScriptableObject
+{
+    public PropSpecs props;
+}

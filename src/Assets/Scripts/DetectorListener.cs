@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public abstract class DetectorListener : MonoBehaviour {
+    public abstract void OnDetectorEnter(GameObject rocket);
+    public abstract void OnDetectorExit(GameObject rocket);
+}
