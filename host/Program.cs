@@ -26,12 +26,13 @@ public static class Program {
     }
 
     public static void Press(string key, bool down) {
+        KeyCode code = key == "space" ? KeyCode.Space : KeyCode.Escape;
         if (key == "touch") {
             Input.touchCount = down ? 1 : 0;
         } else if (down) {
-            Input.held.Add(key == "space" ? KeyCode.Space : KeyCode.Escape);
+            Input.held.Add(code);
         } else {
-            Input.held.Remove(key == "space" ? KeyCode.Space : KeyCode.Escape);
+            Input.held.Remove(code);
         }
     }
 

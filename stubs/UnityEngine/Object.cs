@@ -172,8 +172,11 @@ namespace UnityEngine {
         public Vector3 position {
             get { return parent == null ? localPosition : parent.position + Scale(parent.lossyScale, localPosition); }
             set {
-                Vector3 scale = parent == null ? new Vector3(1, 1, 1) : parent.lossyScale;
-                Vector3 offset = parent == null ? value : value - parent.position;
+                if (parent == null) {
+                    localPosition = value;
+                    return;
+                }
+                Vector3 scale = parent.lossyScale, offset = value - parent.position;
                 localPosition = new Vector3(Divide(offset.x, scale.x), Divide(offset.y, scale.y), Divide(offset.z, scale.z));
             }
         }
