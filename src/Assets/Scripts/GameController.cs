@@ -51,8 +51,7 @@ public class GameController : MonoBehaviour {
 
         if (!gameOver) {
             score += Time.deltaTime * (10 + Time.timeSinceLevelLoad);
-            string scoreString = CurrentHeight + "m";
-            scoreLabel.text = scoreString;
+            scoreLabel.text = CurrentHeight + "m";
         }
 
         if (Input.GetKeyDown(KeyCode.Escape)) {
