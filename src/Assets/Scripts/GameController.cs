@@ -94,7 +94,7 @@ public class GameController : MonoBehaviour {
     private IEnumerator DoGameOver() {
         yield return new WaitForSeconds(2);
 
-        MainMenuController.RegisterScore((int)Mathf.FloorToInt(score));
+        MainMenuController.RegisterScore(Mathf.FloorToInt(score));
 
         if (debugRestartOnGameOver) {
             SceneManager.LoadScene("Game");
